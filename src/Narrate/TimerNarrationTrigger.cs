@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections;
+
+namespace Narrate {
+
+    /// <summary>
+    /// Triggers a narration after a specified amount of time
+    /// </summary>
+    public class TimerNarrationTrigger : NarrationTrigger {
+
+        public float time;
+        private IEnumerator ienum;
+
+        /// <summary>
+        /// Stops any running countdown first, so each re-enable restarts the full delay instead of
+        /// stacking countdowns.
+        /// </summary>
+        private void OnEnable() {
+            if (ienum != null) {
+                StopCoroutine(ienum);
+            }
+            ienum = CountDown(time);
+            StartCoroutine(ienum);
+        }
+
+        private IEnumerator CountDown(float time) {
+            yield return new WaitForSeconds(time);
+            Trigger();
+        }
+
+        /// <summary>
+        /// Restart the trigger. For example, if you are telling a story that repeats, you can call this function 
+        /// to trigger the narration again after the specified time
+        /// </summary>
+        public override void Reset() {
+            // Zero or negative time fires the narration immediately.
+            if (time <= 0) {
+                Trigger();
+                return;
+            }
+            // Unlike ResetClock, this does not stop a countdown already running.
+            ienum = CountDown(time);
+            StartCoroutine(ienum);
+        }
+
+        /// <summary>
+        /// Restarts the delay from zero, dropping any countdown in progress.
+        /// </summary>
+        public void ResetClock() {
+            if (ienum != null) {
+                StopCoroutine(ienum);
+            }
+            ienum = CountDown(time);
+            StartCoroutine(ienum);
+        }
+
+        /// <summary>
+        /// The pending countdown is cancelled, so a disabled trigger never fires late.
+        /// </summary>
+        private void OnDisable() {
+            if (ienum != null) {
+                StopCoroutine(ienum);
+            }
+            Disabled();
+        }
+    }
+}
