@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.CrossPlatformInput;
 //for swapping scripts
 using UnityStandardAssets._2D;
 

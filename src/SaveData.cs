@@ -27,9 +27,8 @@ public class SaveData : MonoBehaviour
     public void Save() {
 
         BinaryFormatter bf = new BinaryFormatter();
-        // The path joins without a separator. The file holds no levelScore values, and
-        // PlayerData's default array is written.
-        FileStream file = File.Create(Application.persistentDataPath + "Saves");
+        // The file holds no levelScore values, and PlayerData's default array is written.
+        FileStream file = File.Create(Application.persistentDataPath + "/Saves");
 
         PlayerData data = new PlayerData();
         data.lastLevelPlayed = lastLevelPlayed;
@@ -42,12 +41,12 @@ public class SaveData : MonoBehaviour
     public void Load() {
 
 
-        if (File.Exists(Application.persistentDataPath + "Saves")) {
+        if (File.Exists(Application.persistentDataPath + "/Saves")) {
 
 
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new PlayerDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "Saves", FileMode.Open);
+            FileStream file = File.Open(Application.persistentDataPath + "/Saves", FileMode.Open);
 
              PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
