@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using StandIn;
 using UnityEngine;
@@ -13,6 +14,8 @@ public abstract class GameTest : IDisposable
 {
     protected GameTest()
     {
+        // Numbers shown by the game are checked as the invariant culture writes them.
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Host.Reset();
         Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     }
