@@ -145,11 +145,11 @@ public class CombinedVelocityAndAcceleration : MonoBehaviour
                         flyingObjectRB.velocity = transform.right * velocity;
                     }
                     ASliderInteractable();
+                    isFlying = true;
                     if (timingVelocity) {
                         totalTime = 0;
                         TSliderInteractable();
                     }
-                    isFlying = true;
                     // The launcher's collider stays off during flight so the object cannot
                     // re-trigger it; TSliderInteractable enables it again on landing.
                     GetComponent<BoxCollider2D>().enabled = false;

@@ -244,6 +244,25 @@ public class LauncherTests : GameTest
     }
 
     [Fact]
+    public void ATimedPickupLaunchLocksTheTimeSliderAndTicks()
+    {
+        CombinedVelocityAndAcceleration launcher = null;
+        Host.Build(() =>
+        {
+            launcher = Combined(3f, 0f);
+            launcher.timingVelocity = true;
+        });
+        Host.Frame();
+        BoxCollider2D box = Body("Pickupable");
+        box.gameObject.AddComponent<PickupObject>();
+        Enter(launcher, box);
+        Assert.True(launcher.isFlying);
+        Assert.False(launcher.tSlider.interactable);
+        Assert.True(launcher.tickingClock.isPlaying);
+        Assert.False(launcher.GetComponent<BoxCollider2D>().enabled);
+    }
+
+    [Fact]
     public void AStopperHoldsAStillLaunchUntilCaught()
     {
         CombinedVelocityAndAcceleration launcher = null;

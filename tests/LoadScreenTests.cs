@@ -1,4 +1,3 @@
-using System.Linq;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -21,6 +20,6 @@ public class LoadScreenTests : GameTest
         Host.Frame();
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Equal(2, DPLoadScreen.Instance.LoadID);
-        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.GetComponent<DPLoadScreen>() != null));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.GetComponent<DPLoadScreen>() != null);
     }
 }
