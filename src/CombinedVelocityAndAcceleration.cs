@@ -144,8 +144,8 @@ public class CombinedVelocityAndAcceleration : MonoBehaviour
                         flyingObjectRB.isKinematic = true;
                         flyingObjectRB.velocity = transform.right * velocity;
                     }
-                    ASliderInteractable();
                     isFlying = true;
+                    ASliderInteractable();
                     if (timingVelocity) {
                         totalTime = 0;
                         TSliderInteractable();
@@ -181,8 +181,8 @@ public class CombinedVelocityAndAcceleration : MonoBehaviour
                     m_Anim.enabled = false;
                     other.transform.eulerAngles = new Vector3(0, 0, transform.eulerAngles.z);
                 }
-                ASliderInteractable();
                 isFlying = true;
+                ASliderInteractable();
                 if (timingVelocity) {
                     totalTime = 0;
                     TSliderInteractable();

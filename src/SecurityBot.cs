@@ -41,8 +41,7 @@ public class SecurityBot : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // One enumerator is reused. Starting it again after StopCoroutine resumes at the step
-        // where it stopped, not at the beginning.
+        // BotReappears makes a new enumerator, so a returning bot patrols from the start.
         botMoving = MovingBot();
         botAnimator = bot.GetComponent<Animator>();
         player = GameObject.FindGameObjectWithTag("Player");
@@ -172,7 +171,7 @@ public class SecurityBot : MonoBehaviour
 
         if (inMotion)
         {
-            // Continues the shared enumerator from its last step.
+            botMoving = MovingBot();
             StartCoroutine(botMoving);
         }
 

@@ -23,11 +23,9 @@ public class SmokeLasers : MonoBehaviour {
             if (child.tag == "Laser")
             {
                 child.gameObject.GetComponent<Renderer>().enabled = true;
-                // visibleLasers changes only if at least one Laser-tagged child exists; with none
-                // it keeps its previous value.
-                visibleLasers = true;
             }
         }
+        visibleLasers = true;
     }
 
     public void LasersInvisible()
@@ -37,8 +35,8 @@ public class SmokeLasers : MonoBehaviour {
             if (child.tag == "Laser")
             {
                 child.gameObject.GetComponent<Renderer>().enabled = false;
-                visibleLasers = false;
             }
         }
+        visibleLasers = false;
     }
 }

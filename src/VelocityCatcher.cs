@@ -68,7 +68,6 @@ public class VelocityCatcher : MonoBehaviour
 
             if(connectedToAcceleration == true)
             {
-                AccelerationStreamScript.isAccelerating = false;
                 // Pushing totalTime past accelerationTime ends the acceleration run on the linked
                 // stream.
                 AccelerationStreamScript.totalTime = AccelerationStreamScript.accelerationTime + 1;

@@ -141,8 +141,11 @@ public class LaserTests : GameTest
         Assert.Equal(new Vector2(10, 0), first.GetComponent<Rigidbody2D>().velocity);
         Assert.False(first.GetComponent<Renderer>().enabled);
 
+        Object.Destroy(first);
+        Host.Frame();
         smoke.LasersVisible();
         Host.Run(1.1f);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Laser"));
         Assert.All(GameObject.FindGameObjectsWithTag("Laser"), l => Assert.True(l.GetComponent<Renderer>().enabled));
     }
 

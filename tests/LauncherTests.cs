@@ -209,6 +209,20 @@ public class LauncherTests : GameTest
         Assert.True(timer.aTimerSlider.interactable);
         Assert.False(timer.tickingClock.isPlaying);
         Assert.True(stream.vShooterScript.velocityCollider.enabled);
+
+        // A joined catcher ends the next run early.
+        VelocityCatcher catcher = Add<VelocityCatcher>();
+        catcher.AccelerationStreamScript = stream;
+        catcher.connectedToAcceleration = true;
+        Enter(stream, box);
+        Host.Frame(0.04f);
+        Assert.False(stream.vShooterScript.velocityCollider.enabled);
+        Enter(catcher, box);
+        Host.Frame(0.04f);
+        Assert.False(stream.isAccelerating);
+        Assert.True(timer.aTimerSlider.interactable);
+        Assert.False(timer.tickingClock.isPlaying);
+        Assert.True(stream.vShooterScript.velocityCollider.enabled);
     }
 
     [Fact]
@@ -230,7 +244,7 @@ public class LauncherTests : GameTest
         Assert.True(body.isKinematic);
         Assert.False(launcher.GetComponent<BoxCollider2D>().enabled);
         Assert.False(player.GetComponent<Platformer2DUserControl>().enabled);
-        Assert.False(launcher.tSlider.interactable);
+        Assert.False(launcher.tSlider.interactable || launcher.aSlider.interactable);
         Host.Frame();
         Assert.Equal(3.98f, body.velocity.x, 4);
 
@@ -240,7 +254,7 @@ public class LauncherTests : GameTest
         Assert.True(player.GetComponent<Platformer2DUserControl>().enabled);
         Assert.True(launcher.GetComponent<BoxCollider2D>().enabled);
         Assert.Equal(4f, launcher.afterburner.main.startSpeed);
-        Assert.True(launcher.tSlider.interactable);
+        Assert.True(launcher.tSlider.interactable && launcher.aSlider.interactable);
     }
 
     [Fact]
@@ -257,7 +271,7 @@ public class LauncherTests : GameTest
         box.gameObject.AddComponent<PickupObject>();
         Enter(launcher, box);
         Assert.True(launcher.isFlying);
-        Assert.False(launcher.tSlider.interactable);
+        Assert.False(launcher.tSlider.interactable || launcher.aSlider.interactable);
         Assert.True(launcher.tickingClock.isPlaying);
         Assert.False(launcher.GetComponent<BoxCollider2D>().enabled);
     }

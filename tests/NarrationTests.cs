@@ -54,9 +54,11 @@ public class NarrationTests : GameTest
         Assert.False(m.narrationText.enabled || m.speakerText.enabled);
         Assert.True(Controls());
 
+        Collider2D player = GameObject.FindWithTag("Player").GetComponent<Collider2D>();
+        Enter(next, player);
+        Assert.False(m.narrationText.enabled);
         timer.enabled = false;
         Assert.True(next.enabled);
-        Collider2D player = GameObject.FindWithTag("Player").GetComponent<Collider2D>();
         Enter(next, Body("Moveable"));
         Assert.False(m.narrationText.enabled);
         Enter(next, player);

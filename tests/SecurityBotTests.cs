@@ -42,7 +42,7 @@ public class SecurityBotTests : GameTest
     }
 
     [Fact]
-    public void AKilledBotBouncesItsToucherAndResumesItsPatrol()
+    public void AKilledBotBouncesItsToucherAndPatrolsAgainFromItsStart()
     {
         Level();
         Assert.Equal(new Vector2(2, 0), body.velocity);
@@ -66,10 +66,10 @@ public class SecurityBotTests : GameTest
         Assert.True(bot.lights[0].enabled);
         Assert.Equal(Color.white, bot.lights[0].color);
         Assert.True(bot.triggerColliders[0].enabled);
-        // Stopped on its way back, it pauses before heading out again.
-        Assert.Equal(Vector2.zero, body.velocity);
-        Host.Run(0.6f);
+        // Killed on its way back, it still starts the patrol anew: out first, then a pause.
         Assert.Equal(new Vector2(2, 0), body.velocity);
+        Host.Run(1.1f);
+        Assert.Equal(Vector2.zero, body.velocity);
     }
 
     [Theory]

@@ -9,7 +9,7 @@ namespace Narrate {
         private bool played;
 
         private void OnTriggerEnter2D(Collider2D other) {
-            if (!played && other.tag == "Player") {
+            if (!played && enabled && other.tag == "Player") {
                 played = true;
                 Trigger();
             }
