@@ -17,7 +17,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, Return, Escape, UpArrow, DownArrow, RightArrow, LeftArrow, C, Z, LeftControl, RightControl
+        None, Space, Escape, UpArrow, C, Z, LeftControl, RightControl
     }
 
     public struct Touch
@@ -64,10 +64,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return current.keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return current.keys.Contains(key); }
 
-        /// <summary>Names as the engine writes them: "up", "down", "left", "right", or a key's name.</summary>
+        /// <summary>Names as the engine writes them: "up" or a key's name.</summary>
         public static bool GetKeyDown(string name)
         {
-            string arrow = name == "up" || name == "down" || name == "left" || name == "right" ? "Arrow" : "";
+            string arrow = name == "up" ? "Arrow" : "";
             return GetKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), name + arrow, true));
         }
 

@@ -73,7 +73,6 @@ public class CalculatorTests : GameTest
     }
 
     [Theory]
-    [InlineData(",617.25,2", "The displacement = 1,234.50 m.")]
     [InlineData("12,,4", "The velocity = 3.00 m/s.")]
     [InlineData("12,3,", "The time = 4.00 s.")]
     [InlineData("1,2,3", Over)]

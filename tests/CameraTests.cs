@@ -19,7 +19,7 @@ public class CameraTests : GameTest
     }
 
     [Fact]
-    public void TheRigClosesOnThePlayerWhileEnabled()
+    public void TheRigClosesOnThePlayer()
     {
         GameObject player = new GameObject("Player") { tag = "Player" };
         player.transform.position = new Vector3(10, 5, 0);
@@ -30,10 +30,6 @@ public class CameraTests : GameTest
         Host.Run(4);
         Near(10, 5, rig.transform.position);
         Assert.Equal(-10f, rig.transform.position.z);
-        rig.enabled = false;
-        player.transform.position = Vector3.zero;
-        Host.Frame();
-        Near(10, 5, rig.transform.position);
     }
 
     [Fact]

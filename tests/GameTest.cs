@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Directory.Delete(Host.PersistentDataPath, true);
         Host.Reset();
     }
 

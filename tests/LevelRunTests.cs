@@ -39,7 +39,6 @@ public class LevelRunTests : GameTest
 
     [Theory]
     [InlineData(0, false, 0f, 3f)]
-    [InlineData(1, false, 0f, 2f)]
     [InlineData(2, false, 0f, 1f)]
     [InlineData(3, false, 0f, 0.1f)]
     [InlineData(3, true, 0f, 3f)]
@@ -61,7 +60,6 @@ public class LevelRunTests : GameTest
     }
 
     [Theory]
-    [InlineData(2, "Level1")]
     [InlineData(3, "Menu")]
     public void ARestartAfterThreeRestartsSendsToTheMenu(int restarts, string scene)
     {

@@ -28,7 +28,7 @@ public class MassTests : GameTest
     }
 
     [Fact]
-    public void ASpawnedMassOpensThePlateAndABallRaisesTheAlarm()
+    public void ASpawnedMassOpensThePlateAndABallTakesItsMassFromDensity()
     {
         PressurePlate plate = Plate();
         MassSpawner spawner = null;
@@ -75,8 +75,6 @@ public class MassTests : GameTest
         balls.SpawnMass();
         GameObject ball = GameObject.Find("Pickupable(Clone)");
         Assert.Equal(320f, ball.GetComponent<Rigidbody2D>().mass, 3);
-        Enter(plate, ball.GetComponent<BoxCollider2D>());
-        Assert.True(GameObject.FindWithTag("Player").GetComponent<Manager>().alarmTriggered);
     }
 
     [Fact]

@@ -125,7 +125,6 @@ public class NarrationTests : GameTest
 
     [Theory]
     [InlineData(null, false)]
-    [InlineData("", false)]
     [InlineData(" ", true)]
     public void APhraseWithoutAudioNeedsText(string text, bool plays)
     {

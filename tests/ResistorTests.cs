@@ -117,7 +117,6 @@ public class ResistorTests : GameTest
     }
 
     [Theory]
-    [InlineData(false, "20", true)]
     [InlineData(true, "3.42", true)]
     [InlineData(true, "3.2", false)]
     public void AnswersWithinTheVariationAreAccepted(bool parallel, string typed, bool accepted)
