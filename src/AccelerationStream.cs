@@ -27,17 +27,20 @@ public class AccelerationStream : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (isAccelerating && flyingObject != null && vShooterScript != null) {
-            vShooterScript.velocityCollider.enabled = false;
-            // Particles are stilled while the launcher's own object is being accelerated.
-            UpdateParticleVelocity(0);
-            if (vShooterScript.timingVelocity && flyingObjectRB.isKinematic && vShooterScript.isFlying) {
+        if (isAccelerating && flyingObject != null) {
+            // The launcher pad is optional; without one only the body is accelerated.
+            if (vShooterScript != null) {
+                vShooterScript.velocityCollider.enabled = false;
+                // Particles are stilled while the launcher's own object is being accelerated.
+                UpdateParticleVelocity(0);
+            }
+            if (vShooterScript != null && vShooterScript.timingVelocity && flyingObjectRB.isKinematic && vShooterScript.isFlying) {
                 if (!vertical) {
                     // Horizontal motion is rebuilt along transform.right from speed magnitude,
-                    // with the sign taken from x; at 3 m/s leftward and a = 2, one 0.02 s step
-                    // gives 0.04 - 3 = -2.96.
+                    // with the sign of its direction along transform.right; at 3 m/s against it and
+                    // a = 2, one 0.02 s step gives 0.04 - 3 = -2.96.
                     velMagnitude = Mathf.Sqrt(Mathf.Pow(flyingObjectRB.velocity.x, 2) + Mathf.Pow(flyingObjectRB.velocity.y, 2));
-                    if (flyingObjectRB.velocity.x > 0) {
+                    if (Vector2.Dot(flyingObjectRB.velocity, transform.right) > 0) {
                         instVelocity = acceleration * Time.deltaTime + velMagnitude;
                     } else {
                         instVelocity = acceleration * Time.deltaTime - velMagnitude;
@@ -53,7 +56,7 @@ public class AccelerationStream : MonoBehaviour
             else if (flyingObjectRB.isKinematic) {
                 if (!vertical) {
                     velMagnitude = Mathf.Sqrt(Mathf.Pow(flyingObjectRB.velocity.x, 2) + Mathf.Pow(flyingObjectRB.velocity.y, 2));
-                    if (flyingObjectRB.velocity.x > 0) {
+                    if (Vector2.Dot(flyingObjectRB.velocity, transform.right) > 0) {
                         instVelocity = acceleration * Time.deltaTime + velMagnitude;
                     } else {
                         instVelocity = acceleration * Time.deltaTime - velMagnitude;
@@ -111,7 +114,8 @@ public class AccelerationStream : MonoBehaviour
     }
 
     void OnTriggerExit2D (Collider2D other) {
-        if (!timingAcceleration) {
+        // Only the tracked object leaving ends an untimed run.
+        if (!timingAcceleration && other.gameObject == flyingObject) {
             isAccelerating = false;
             flyingObject = null;
             flyingObjectRB = null;

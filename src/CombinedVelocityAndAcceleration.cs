@@ -103,9 +103,9 @@ public class CombinedVelocityAndAcceleration : MonoBehaviour
             if (flyingObjectRB != null) {
                 if (!vertical) {
                     velMagnitude = Mathf.Sqrt(Mathf.Pow(flyingObjectRB.velocity.x, 2) + Mathf.Pow(flyingObjectRB.velocity.y, 2));
-                    if (flyingObjectRB.velocity.x > 0) {
-                        // Rebuilt from speed magnitude with the sign of x; at 4 m/s rightward and
-                        // a = -1, one 0.02 s step gives 3.98 m/s.
+                    if (Vector2.Dot(flyingObjectRB.velocity, transform.right) > 0) {
+                        // Rebuilt from speed magnitude with the sign along transform.right; at 4 m/s
+                        // along it and a = -1, one 0.02 s step gives 3.98 m/s.
                         instVelocity = acceleration * Time.deltaTime + velMagnitude;
                     } else {
                         instVelocity = acceleration * Time.deltaTime - velMagnitude;

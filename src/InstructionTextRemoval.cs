@@ -63,11 +63,11 @@ public class InstructionTextRemoval : MonoBehaviour
     void RemoveText()
     {
         // Same fade as the other hints: alpha reaches 0 after fadeDuration seconds, and the object
-        // is hidden only after elapsed reaches fadeDuration.
+        // is hidden then.
         elapsed += Time.deltaTime / fadeDuration;
         fadedColor.a = Mathf.Lerp(1, 0, elapsed);
         instructionsText.color = fadedColor;
-        if (elapsed >= fadeDuration)
+        if (elapsed >= 1)
         {
             instructions.SetActive(false);
         }

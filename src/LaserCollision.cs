@@ -66,7 +66,11 @@ public class LaserCollision : MonoBehaviour {
                     laserTrigger = other.gameObject;
                 }
          
-                // Each contact starts another loop; earlier loops keep running.
+                // Each contact restarts the loop; an earlier one is stopped first.
+                if (laserDissappearance != null)
+                {
+                    StopCoroutine(laserDissappearance);
+                }
                 laserDissappearance = LaserDissappearance();
                 StartCoroutine(laserDissappearance);
             }

@@ -95,10 +95,10 @@ public class Line : MonoBehaviour
     {
         Vector3 vec = endPosition - startPosition;
         float magnitude = vec.magnitude;
-        Vector3 dir = vec / magnitude;
+        Vector3 dir = vec.normalized;
 
         // Midpoint of the two ends, with z fixed at -2 whatever the inputs' z.
-        Vector3 normalPos = new Vector3(startPosition.x + endPosition.x, startPosition.y + endPosition.y, -2) / 2f;
+        Vector3 normalPos = new Vector3((startPosition.x + endPosition.x) / 2f, (startPosition.y + endPosition.y) / 2f, -2);
         lineRenderer.transform.position = normalPos;
         float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         lineRenderer.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);

@@ -71,7 +71,7 @@ public class MainMenuManager : MonoBehaviour
             // The binder rejects every type except PlayerData, so a file with any other type
             // throws when loaded.
             bf.Binder = new PlayerDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/playerInfo.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
             playerName = data.playerName;

@@ -48,12 +48,11 @@ public class OverviewReminderRemoval : MonoBehaviour
 
     void RemoveText()
     {
-        // Alpha reaches 0 after fadeDuration seconds; the object is hidden once elapsed reaches
-        // fadeDuration.
+        // Alpha reaches 0 after fadeDuration seconds, and the object is hidden then.
         elapsed += Time.deltaTime / fadeDuration;
         fadedColor.a = Mathf.Lerp(1, 0, elapsed);
         instructionsText.color = fadedColor;
-        if (elapsed >= fadeDuration)
+        if (elapsed >= 1)
         {
             instructions.SetActive(false);
         }

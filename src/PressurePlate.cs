@@ -18,6 +18,7 @@ public class PressurePlate : MonoBehaviour
 
     Vector2 targetPlatePosition;
     Vector2 oldPlatePosition;
+    Vector2 currentPlatePosition;
     Vector2 targetCurtainPosition;
     Vector2 oldCurtainPosition;
     Vector2 currentCurtainPosition;
@@ -132,8 +133,9 @@ public class PressurePlate : MonoBehaviour
                 movingStuff = true;
                 elapsedCurtain = 0;
                 elapsedPlate = 0;
-                // Both directions start from where the curtain is now, so reversing mid-travel
-                // does not snap it to an end.
+                // Both directions start from where the plate and curtain are now, so reversing
+                // mid-travel does not snap them to an end.
+                currentPlatePosition = pressurePlate.transform.position;
                 currentCurtainPosition = curtain.transform.position;
                 elapsedTime = 0;
             }
@@ -151,6 +153,7 @@ public class PressurePlate : MonoBehaviour
                 movingStuff = true;
                 elapsedPlate = 0;
                 elapsedCurtain = 0;
+                currentPlatePosition = pressurePlate.transform.position;
                 currentCurtainPosition = curtain.transform.position;
                 elapsedTime = 0;
             }
@@ -161,7 +164,7 @@ public class PressurePlate : MonoBehaviour
     void MovePlate()
     {
         elapsedPlate += Time.deltaTime / plateDuration;
-        pressurePlate.transform.position = Vector2.Lerp(oldPlatePosition, targetPlatePosition, elapsedPlate);
+        pressurePlate.transform.position = Vector2.Lerp(currentPlatePosition, targetPlatePosition, elapsedPlate);
     }
 
     void MoveCurtain()
@@ -184,7 +187,7 @@ public class PressurePlate : MonoBehaviour
     void ReturnPlate()
     {
         elapsedPlate += Time.deltaTime / plateDuration;
-        pressurePlate.transform.position = Vector2.Lerp(targetPlatePosition, oldPlatePosition, elapsedPlate);
+        pressurePlate.transform.position = Vector2.Lerp(currentPlatePosition, oldPlatePosition, elapsedPlate);
     }
 
     void ReturnCurtain()

@@ -46,7 +46,7 @@ public class SaveData : MonoBehaviour
 
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new PlayerDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/Saves", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/Saves", FileMode.Open);
 
              PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();

@@ -18,8 +18,6 @@ public class SliderRandomization : MonoBehaviour
     {
         for (int i = 0; i < slider.Length; i++)
         {
-            // Only 0 to 2 decimals are mapped; any other value reuses the previous slider's
-            // rounder, which starts at 0.
             if (decimals[i] == 0)
             {
                 rounderValue = 1f;
@@ -31,6 +29,10 @@ public class SliderRandomization : MonoBehaviour
             else if (decimals[i] == 2)
             {
                 rounderValue = 100f;
+            }
+            else
+            {
+                rounderValue = Mathf.Pow(10f, decimals[i]);
             }
             float value = Random.Range(minValue[i], maxValue[i]);
             // For example, 3.4567 with 2 decimals gives Round(345.67)/100 = 3.46.

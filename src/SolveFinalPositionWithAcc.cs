@@ -75,15 +75,16 @@ public class SolveFinalPositionWithAcc : MonoBehaviour
 				answer = tNumber.ToString("N2");
 				answerAlt = tNumberAlt.ToString("N2");
 
-				if (tNumberAlt < 0)
+				if (tNumberAlt < 0 && tNumber >= 0)
 				{
 					feedbackText.text = "The time = " + answer + " s.";
 				}
-				else if (tNumber < 0)
+				else if (tNumber < 0 && tNumberAlt >= 0)
 				{
 					feedbackText.text = "The time = " + answerAlt + " s.";
 				}
-				else if (float.IsNaN(tNumber))
+				// No root, or both roots negative: no valid time.
+				else if (float.IsNaN(tNumber) || tNumber < 0)
 				{
 					feedbackText.text = "That's impossible!!!";
 				}

@@ -129,7 +129,7 @@ public class SpawnPlayer : MonoBehaviour
 
                 // Spawners are looked up again by name because the reloaded scene has new
                 // instances. Names must be unique.
-                for(int i = 0; i < laserSpawnerNames.Length; i++)
+                for(int i = 0; i < laserSpawner.Length; i++)
                 {
                     laserSpawner[i] = GameObject.Find(laserSpawnerNames[i]);
                 }              

@@ -41,6 +41,11 @@ namespace UnityEngine
         {
             return (a - b).magnitude;
         }
+
+        public static float Dot(Vector2 a, Vector2 b)
+        {
+            return a.x * b.x + a.y * b.y;
+        }
     }
 
     public struct Vector3

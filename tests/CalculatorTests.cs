@@ -97,6 +97,7 @@ public class CalculatorTests : GameTest
     [InlineData("-3,2,,-2", "The time = 3.00 s.")]
     [InlineData("3,4,,-2", "The time = 1.00 s or 3.00 s")]
     [InlineData("1,0,,-2", Impossible)]
+    [InlineData("-3,4,,2", Impossible)]
     [InlineData("10,0,2,", "The acceleration = 5.00 m/s<sup>2</sup>.")]
     [InlineData("1,2,3,4", Over)]
     [InlineData(",,3,4", Under)]

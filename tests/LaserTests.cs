@@ -79,11 +79,11 @@ public class LaserTests : GameTest
             source.velocityMatch = true;
         });
         SpawnPlayer spawn = SpawnPlayer.spawnPlayerInstance;
-        spawn.velocity = new int[2];
-        spawn.laserSpawnerNames = new string[2];
+        spawn.velocity = new int[3];
+        spawn.laserSpawnerNames = new string[3];
         Host.Frame();
         int v = source.velocity;
-        Assert.Equal(new[] { v, v }, spawn.velocity);
+        Assert.Equal(new[] { v, v, 0 }, spawn.velocity);
         Assert.Equal(3f / v, matcher.fireRate, 1e-4);
 
         GameObject.FindWithTag("Player").GetComponent<Manager>().alarmTriggered = alarm;
@@ -95,6 +95,11 @@ public class LaserTests : GameTest
         source.velocity = 7;
         matcher.GetComponent<LaserMatchVelocity>().MatchThatVelocity();
         Assert.Equal(7, matcher.velocity);
+
+        // A reload restores the saved speeds, though the arrays are longer than the spawners.
+        spawn.firstSpawn = false;
+        spawn.SetVelocities();
+        Assert.Equal(v, source.velocity);
     }
 
     [Fact]

@@ -223,6 +223,15 @@ public class LauncherTests : GameTest
         Assert.True(timer.aTimerSlider.interactable);
         Assert.False(timer.tickingClock.isPlaying);
         Assert.True(stream.vShooterScript.velocityCollider.enabled);
+
+        // A stream without a pad speeds a body as well.
+        AccelerationStream bare = Add<AccelerationStream>();
+        bare.acceleration = 1;
+        BoxCollider2D crate = Body("Moveable");
+        Rigidbody2D crateBody = Kinematic(crate, 2, 0);
+        Enter(bare, crate);
+        Host.Frame(0.04f);
+        Assert.Equal(2.04f, crateBody.velocity.x, 4);
     }
 
     [Fact]
@@ -233,6 +242,7 @@ public class LauncherTests : GameTest
         {
             launcher = Combined(3.6f, -1.04f);
             launcher.timingVelocity = true;
+            launcher.transform.eulerAngles = new Vector3(0, 0, 180);
         });
         Host.Frame();
         Assert.Equal("4 m/s", launcher.VText.text);
@@ -246,7 +256,7 @@ public class LauncherTests : GameTest
         Assert.False(player.GetComponent<Platformer2DUserControl>().enabled);
         Assert.False(launcher.tSlider.interactable || launcher.aSlider.interactable);
         Host.Frame();
-        Assert.Equal(3.98f, body.velocity.x, 4);
+        Assert.Equal(-3.98f, body.velocity.x, 4);
 
         Host.Run(0.5f);
         Assert.False(body.isKinematic);

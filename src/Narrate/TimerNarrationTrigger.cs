@@ -38,7 +38,10 @@ namespace Narrate {
                 Trigger();
                 return;
             }
-            // Unlike ResetClock, this does not stop a countdown already running.
+            // A countdown already running is dropped, so a later OnDisable can still stop this one.
+            if (ienum != null) {
+                StopCoroutine(ienum);
+            }
             ienum = CountDown(time);
             StartCoroutine(ienum);
         }
