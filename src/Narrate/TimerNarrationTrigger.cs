@@ -39,11 +39,7 @@ namespace Narrate {
                 return;
             }
             // A countdown already running is dropped, so a later OnDisable can still stop this one.
-            if (ienum != null) {
-                StopCoroutine(ienum);
-            }
-            ienum = CountDown(time);
-            StartCoroutine(ienum);
+            ResetClock();
         }
 
         /// <summary>
