@@ -9,18 +9,18 @@ namespace Narrate {
     public class TimerNarrationTrigger : NarrationTrigger {
 
         public float time;
-        private IEnumerator ienum;
+        private IEnumerator countdown;
 
         /// <summary>
         /// Stops any running countdown first, so each re-enable restarts the full delay instead of
         /// stacking countdowns.
         /// </summary>
         private void OnEnable() {
-            if (ienum != null) {
-                StopCoroutine(ienum);
+            if (countdown != null) {
+                StopCoroutine(countdown);
             }
-            ienum = CountDown(time);
-            StartCoroutine(ienum);
+            countdown = CountDown(time);
+            StartCoroutine(countdown);
         }
 
         private IEnumerator CountDown(float time) {
@@ -46,19 +46,19 @@ namespace Narrate {
         /// Restarts the delay from zero, dropping any countdown in progress.
         /// </summary>
         public void ResetClock() {
-            if (ienum != null) {
-                StopCoroutine(ienum);
+            if (countdown != null) {
+                StopCoroutine(countdown);
             }
-            ienum = CountDown(time);
-            StartCoroutine(ienum);
+            countdown = CountDown(time);
+            StartCoroutine(countdown);
         }
 
         /// <summary>
         /// The pending countdown is cancelled, so a disabled trigger never fires late.
         /// </summary>
         private void OnDisable() {
-            if (ienum != null) {
-                StopCoroutine(ienum);
+            if (countdown != null) {
+                StopCoroutine(countdown);
             }
             Disabled();
         }
